@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class PickUpWall : MonoBehaviour {
+    /// <summary>
+    /// A pickup with a parent is removed together with that parent, so the whole group goes at
+    /// once.
+    /// </summary>
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "PickUp")
+        {
+            if(other.gameObject.transform.parent)
+            {
+                Destroy(other.gameObject.transform.parent.gameObject);
+            }else
+            {
+                Destroy(gameObject);
+            }
+            
+        }
+    }
+}
