@@ -1,0 +1,28 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one global world: tests take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as the example does, with its output kept for the test to read.</summary>
+public static class Game {
+	public static StringWriter Output;
+
+	public static void Start(string scene = "MainMenu") {
+		Engine.Reset();
+		Engine.Out = Output = new StringWriter();
+		PassOnParamerters.score = 0;
+		PassOnParamerters.currentStage = 0;
+		PassOnParamerters.gameOver = false;
+		PassOnParamerters.startGame = true;
+		Scenes.Register();
+		Engine.Start(scene);
+	}
+
+	public static void Run(params string[] commands) {
+		foreach (string command in commands) Commands.Execute(command);
+	}
+
+	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+}
