@@ -138,6 +138,15 @@ public static partial class Scenes {
 		MenuButton("HelpCloseButton", 6, 4, help.transform, help, "Close");
 		navigation.helpPrefab = help;
 
+		// The menu's small animations: a turning planet, a twinkling star and a blinking hint.
+		GameObject planet = Obj("MenuPlanet", -5, 2.5f);
+		planet.AddComponent<SpriteRenderer>().sprite = Art("planet");
+		planet.AddComponent<ObjectRotator>();
+		GameObject star = Obj("MenuStar", 5, 3);
+		star.AddComponent<SpriteRenderer>().sprite = Art("star");
+		star.AddComponent<BlinkSprite>().fadeSpeed = 1;
+		Text(Obj("MenuHint", 0, -3.5f), "choose an option").gameObject.AddComponent<Blink>().fadeSpeed = 1;
+
 		Obj("DebugConsole", 0, 0).AddComponent<DebugConsole>();
 	}
 }
