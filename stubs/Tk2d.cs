@@ -45,6 +45,7 @@ public class tk2dButton : MonoBehaviour {
 		tk2dSprite sprite = GetComponent<tk2dSprite>();
 		buttonDownSpriteId = sprite.GetSpriteIdByName(buttonDownSprite);
 		buttonUpSpriteId = sprite.GetSpriteIdByName(buttonUpSprite);
+		if (!buttonDown) sprite.spriteId = buttonUpSpriteId;
 	}
 
 	void Update() {

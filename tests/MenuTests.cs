@@ -48,6 +48,7 @@ public class MenuTests {
 		tk2dButton button = Game.Find<tk2dButton>("SoundButton");
 		Assert.Equal(1, Count("sound: SfxPlayer plays sfx_button at volume 0"));
 		Assert.Equal(("soundOff", "soundOffClicked"), (button.buttonUpSprite, button.buttonDownSprite));
+		Assert.Equal("soundOff", Shown("SoundButton"));
 
 		Game.Run("click SoundButton", "click HelpNextButton");
 		Assert.Equal(1, Count("sound: SfxPlayer plays sfx_button at volume 1"));
