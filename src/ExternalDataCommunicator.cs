@@ -15,7 +15,9 @@ public class ExternalDataCommunicator {
 	}
 
 	[NotRenamed]
-	public void callMethod(string name, string jsonArgs) {}
+	public void callMethod(string name, string jsonArgs) {
+		Debug.Log("portal callMethod: " + name + " " + jsonArgs);
+	}
 
 	[NotRenamed]
 	public void requestInitialData(AbstractPlayerDataReceiver receiver) {
