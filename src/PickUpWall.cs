@@ -3,7 +3,7 @@ using UnityEngine;
 public class PickUpWall : MonoBehaviour {
     /// <summary>
     /// A pickup with a parent is removed together with that parent, so the whole group goes at
-    /// once.
+    /// once; one without a parent goes alone.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
@@ -14,7 +14,7 @@ public class PickUpWall : MonoBehaviour {
                 Destroy(other.gameObject.transform.parent.gameObject);
             }else
             {
-                Destroy(gameObject);
+                Destroy(other.gameObject);
             }
             
         }
