@@ -9,11 +9,11 @@ public class BrivalixOutputData {
 	public void setField(string name, string value) {}
 
 	[NotRenamed]
-	public int stage { set {} }
+	public int stage { get; set; }
 
 	[NotRenamed]
-	public float score { set {} }
+	public float score { get; set; }
 
 	[NotRenamed]
-	public float timeSpent { set {} }
+	public float timeSpent { get; set; }
 }

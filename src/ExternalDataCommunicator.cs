@@ -23,5 +23,7 @@ public class ExternalDataCommunicator {
 	}
 
 	[NotRenamed]
-	public void updateData(BrivalixOutputData data) {}
+	public void updateData(BrivalixOutputData data) {
+		Debug.Log("portal updateData: score=" + data.score + " timeSpent=" + data.timeSpent + " stage=" + data.stage);
+	}
 }

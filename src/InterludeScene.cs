@@ -25,6 +25,8 @@ public class InterludeScene : MonoBehaviour {
 	
 	void Awake(){
 		instance = this;
+		// Copied before WebMediator's Awake saves it and Start's Reset zeroes it: this run's score.
+		currentScore = PassOnParamerters.score;
 	}
 		
 	/// <summary>
@@ -38,9 +40,6 @@ public class InterludeScene : MonoBehaviour {
 	}
 	
 	void Start(){
-		// Copied before Reset zeroes the score, so the label shows this run's score.
-		currentScore = PassOnParamerters.score;
-
 		// Order matters. Stage 4 under 300 points ends the run; stage 5 is the full ending; any
 		// other non-game-over continues, including stage 4 with 300 or more.
 		if(!PassOnParamerters.gameOver && PassOnParamerters.currentStage == 4 && PassOnParamerters.score < 300){

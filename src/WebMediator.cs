@@ -101,6 +101,7 @@ public class WebMediator : MonoBehaviour{
                
 
                 DebugConsole.Append("After Trim ServerResponse: " + serverResponse);
+                waitingServerResponse = false;
             }
             else
             {
