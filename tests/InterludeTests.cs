@@ -14,8 +14,32 @@ public class InterludeTests {
 		PassOnParamerters.currentStage = stage;
 		PassOnParamerters.score = score;
 		PassOnParamerters.startGame = gameOver;
+		PassOnParamerters.aircraft = "Stone";
 		LevelLoader.LoadLevel("InterludeScene");
 		Game.Run("wait 0.02");
+	}
+
+	[Fact]
+	public void NextStageShowsTheStageThenTheShipGoesOnWithTheRun() {
+		Interlude(false, 3, 420);
+		PassOnParamerters.aircraft = "Fire";
+		Game.Run("wait 0.02", "show");
+		Assert.Contains("show: Stage (0, 1, -1) text=\"03\"", Game.Output.ToString());
+		Assert.Contains("show: ValueScore (0, -1, -1) text=\"420\"", Game.Output.ToString());
+
+		Game.Run("press Space", "wait 0.5");
+		Assert.InRange(Game.Find<SpriteRenderer>("FadeWall").color.a, 0.45f, 0.55f);
+		Game.Run("wait 0.5");
+		Assert.Equal("MainScene", Application.loadedLevelName);
+		Game.Run("wait 0.1");
+		PlayerBehaviour ship = Game.Find<PlayerBehaviour>("Player");
+		StageController stage = StageController.instance;
+		Assert.InRange(ship.score, 420, 422);
+		Assert.Equal("Fire", ship.type);
+		Assert.Equal(3, stage.currentStage);
+		Assert.Equal("4", Game.Find<tk2dTextMesh>("StageText").text);
+		// 300 points or more on another stage keep the drawn themes.
+		Assert.NotEqual("faseBuracoNegro", stage.stage[stage.stageType]);
 	}
 
 	[Fact]
@@ -60,6 +84,20 @@ public class InterludeTests {
 		Game.Run("wait 0.04");
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Equal(PlayerDataManager.State.IDLE, PlayerDataManager.Instance.state);
+	}
+
+	[Fact]
+	public void Stage4With300PointsGoesOnToTheBlackHole() {
+		Interlude(false, 4, 300);
+		Game.Run("wait 0.02");
+		Assert.Equal("04", Game.Find<tk2dTextMesh>("Stage").text);
+
+		Game.Run("press Space", "wait 1.02");
+		Assert.Equal("MainScene", Application.loadedLevelName);
+		StageController stage = StageController.instance;
+		Assert.Equal("faseBuracoNegro", stage.stage[stage.stageType]);
+		Assert.Equal("faseBuracoNegro", stage.currentBg1.CurrentSpriteName);
+		Assert.Equal(new[] { 5f, 90f, 5f }, new[] { stage.energyProb, stage.antiMatterProb, stage.meteorProb });
 	}
 
 	/// <summary>Game over comes first: it shows even where an ending would.</summary>
