@@ -123,13 +123,13 @@ namespace UnityEngine {
 			}
 			if (method == null) return null;
 			ParameterInfo[] ps = method.GetParameters();
-			object[] args = ps.Length == 0 ? null : new[] { arg is IConvertible ? Convert.ChangeType(arg, ps[0].ParameterType) : arg };
 			try {
+				object[] args = ps.Length == 0 ? null : new[] { arg is IConvertible ? Convert.ChangeType(arg, ps[0].ParameterType) : arg };
 				object result = method.Invoke(target, args);
 				if (runCoroutine && result is IEnumerator routine) StartCoroutine(target, routine, name);
 				return result;
-			} catch (TargetInvocationException e) {
-				Debug.Log("Exception in " + type.Name + "." + name + ": " + e.InnerException);
+			} catch (Exception e) {
+				Debug.Log("Exception in " + type.Name + "." + name + ": " + (e.InnerException ?? e));
 				return null;
 			}
 		}

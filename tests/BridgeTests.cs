@@ -4,7 +4,6 @@ using Xunit;
 public class BridgeTests {
 	[Fact]
 	public void TheRankingsDebugConsoleShowsWhatTheGameAppendsUntilCleared() {
-		_ = Scores.Server;
 		Game.Start("Ranking");
 		Game.Run("wait 1", "show");
 		Assert.Matches("show: gui box \\[10, 10, 2000, 2000\\] \"teste\n(.*\n)*loaded.\nresponse: \\{\"ranking\":\\[", Game.Output.ToString());
@@ -21,7 +20,6 @@ public class BridgeTests {
 		Game.Start("TestWWW");
 		Game.Run("wait 1", "show");
 		string reply = WWWCaller.response;
-		WWWCaller.response = "No Response";
 
 		Assert.StartsWith("{\"ranking\":[", reply);
 		Assert.Contains("\"player\":\"" + player + "\"", reply);

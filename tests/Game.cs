@@ -10,6 +10,8 @@ public static class Game {
 	public static StringWriter Output;
 
 	public static void Start(string scene = "MainMenu") {
+		_ = Scores.Server;
+		WWWCaller.response = "No Response";
 		Engine.Reset();
 		Engine.Out = Output = new StringWriter();
 		PassOnParamerters.score = 0;

@@ -7,7 +7,6 @@ public class InterludeTests {
 	/// player data), then the carried state and the load.
 	/// </summary>
 	static void Interlude(bool gameOver, int stage, int score) {
-		Scores.Server.ToString();
 		Game.Start();
 		Game.Run("wait 0.02");
 		PassOnParamerters.gameOver = gameOver;

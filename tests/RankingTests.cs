@@ -13,7 +13,6 @@ public class RankingTests {
 
 	/// <summary>From the menu, as a player does; the rows in the ranking's order.</summary>
 	static List<RankText> OpenRanking() {
-		_ = Scores.Server;
 		Game.Start();
 		Game.Run("wait 1", "click HighScoreButton", "wait 1");
 		return GameObject.Find("Ranking").GetComponentsInChildren<RankText>().ToList();
@@ -70,7 +69,6 @@ public class RankingTests {
 
 	[Fact]
 	public void WithFewerThanSevenRowsTheScrollBarGoes() {
-		_ = Scores.Server;
 		Game.Start();
 		Game.Run("wait 1");
 		// The portal's mailbox answers before the server does.

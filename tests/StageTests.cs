@@ -185,7 +185,6 @@ public class StageTests {
 
 	[Fact]
 	public void ClearingStretchesTheShipFadesInTheWallAndLoadsTheInterludeWithTheRun() {
-		Scores.Server.ToString();
 		Fly();
 		Ship.type = "Fire";
 		Game.Run("wait 2", "press Space");
@@ -206,7 +205,6 @@ public class StageTests {
 
 	[Fact]
 	public void DeathExplodesTheShipAndLoadsTheInterludeAsGameOverWithStone() {
-		Scores.Server.ToString();
 		Fly();
 		Ship.type = "Ice";
 		Ship.life = 20;
