@@ -54,8 +54,6 @@ namespace UnityEngine {
 
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") {}
-
 		public GameObject(string name) {
 			this.name = name;
 			trans = new Transform();
@@ -212,7 +210,6 @@ namespace UnityEngine {
 		}
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 
 		public Transform Find(string name) { return children.FirstOrDefault(c => c.gameObject.name == name); }
 
