@@ -41,10 +41,10 @@ public static partial class Scenes {
 		return mesh;
 	}
 
-	/// <summary>A tk2d button of the given size whose sprites are named name_up, name_down and name_hover.</summary>
-	public static tk2dButton Button(string name, float x, float y, Transform parent, GameObject target, string message, float width = 3, float height = 0.8f) {
+	/// <summary>A 3 x 0.8 tk2d button whose sprites are named name_up, name_down and name_hover.</summary>
+	public static tk2dButton Button(string name, float x, float y, Transform parent, GameObject target, string message) {
 		GameObject go = Obj(name, x, y, parent, parent == null ? 0 : parent.position.z);
-		go.transform.localScale = new Vector3(width, height, 1);
+		go.transform.localScale = new Vector3(3, 0.8f, 1);
 		Sprite2d(go, name + "_up", name + "_down", name + "_hover");
 		go.AddComponent<BoxCollider>();
 		tk2dButton button = go.AddComponent<tk2dButton>();
@@ -91,8 +91,8 @@ public static partial class Scenes {
 	}
 
 	/// <summary>A full-screen wall that PhaseFade raises from transparent.</summary>
-	public static PhaseFade FadeWall(float z = -5) {
-		GameObject wall = Obj("FadeWall", 0, 0, null, z);
+	public static PhaseFade FadeWall() {
+		GameObject wall = Obj("FadeWall", 0, 0, null, -5);
 		wall.transform.localScale = new Vector3(20, 12, 1);
 		wall.AddComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
 		return wall.AddComponent<PhaseFade>();
