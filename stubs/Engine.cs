@@ -264,13 +264,17 @@ namespace UnityEngine {
 			hovered.RemoveWhere(c => !c);
 		}
 
-		/// <summary>The screen as text: each active object that shows something, then what OnGUI drew.</summary>
+		/// <summary>The screen as text: each active object that shows something, with its scale and z angle when
+		/// not 1,1,1 and 0, then what OnGUI drew.</summary>
 		public static void Show() {
 			foreach (GameObject g in objects.Where(o => o.Live)) {
 				Renderer r = g.renderer;
 				if (r != null && !r.enabled) continue;
 				string parts = string.Join(" ", g.components.Where(c => !c.destroyed && (!(c is Behaviour b) || b.enabled)).Select(c => c.Shows()).Where(s => s != null));
-				if (parts.Length > 0) Print("show: " + g.name + " " + g.transform.position + " " + parts);
+				if (parts.Length == 0) continue;
+				string scale = g.transform.localScale.ToString();
+				string angle = (((Math.Round(g.transform.rotation.eulerAngles.z, 2) % 360) + 360) % 360).ToString("0.##");
+				Print("show: " + g.name + " " + g.transform.position + " " + parts + (scale == "(1, 1, 1)" ? "" : " scale=" + scale) + (angle == "0" ? "" : " angle=" + angle));
 			}
 			foreach (string line in GUI.drawn) Print("show: gui " + line);
 		}

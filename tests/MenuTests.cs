@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -91,5 +92,15 @@ public class MenuTests {
 		Game.Run("wait 2", "click ExitButton");
 		Assert.True(Engine.QuitRequested);
 		Assert.EndsWith("quit\n", Game.Output.ToString().Replace("\r", ""));
+	}
+
+	[Fact]
+	public void PlanetTurnsWhileStarAndHintFadeInAndOut() {
+		Game.Start();
+		Game.Run("wait 1", "show", "wait 1", "show");
+		string[] Values(string pattern) { return Regex.Matches(Game.Output.ToString(), pattern).Select(m => m.Groups[1].Value).ToArray(); }
+		Assert.Equal(new[] { "10", "20" }, Values(@"show: MenuPlanet .* angle=(\S+)"));
+		Assert.Equal(new[] { "0.98", "0.04" }, Values(@"show: MenuStar .* alpha=(\S+)"));
+		Assert.Equal(new[] { "0.98", "0.04" }, Values(@"show: MenuHint .* alpha=(\S+)"));
 	}
 }
