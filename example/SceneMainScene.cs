@@ -93,7 +93,7 @@ public static partial class Scenes {
 		player.iceTrail = Particles("IceTrail", ship);
 		player.explosion = Particles("Explosion", ship);
 		player.fadeWall = FadeWall();
-		player.fadeWall.transform.localScale = new Vector3(960, 640, 1);
+		player.fadeWall.renderer.size = new Vector3(960, 640, 0);
 		GameObject destruction = Engine.Prefab("FinalDestruction");
 		Sprite2d(destruction, "finalDestruction");
 		AddClips(destruction.AddComponent<tk2dSpriteAnimator>(), 1.5f, false, "FinalDestruction");

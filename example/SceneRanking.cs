@@ -19,8 +19,9 @@ public static partial class Scenes {
 
 		// The knob starts at the top of its slide range (maxSlide), where the rows stand as laid out.
 		GameObject knob = Obj("ScrollBar", 6.5f, 3);
-		knob.transform.localScale = new Vector3(0.4f, 1, 1);
-		knob.AddComponent<SpriteRenderer>().sprite = Art("scroll_knob");
+		SpriteRenderer knobRenderer = knob.AddComponent<SpriteRenderer>();
+		knobRenderer.sprite = Art("scroll_knob");
+		knobRenderer.size = new Vector3(0.4f, 1, 0);
 		knob.AddComponent<ScrollBarController>().rank = rank;
 
 		Obj("PlayerDataManager", 0, 0).AddComponent<PlayerDataManager>().loadData = true;

@@ -44,9 +44,9 @@ public static partial class Scenes {
 	/// <summary>A 3 x 0.8 tk2d button whose sprites are named name_up, name_down and name_hover.</summary>
 	public static tk2dButton Button(string name, float x, float y, Transform parent, GameObject target, string message) {
 		GameObject go = Obj(name, x, y, parent, parent == null ? 0 : parent.position.z);
-		go.transform.localScale = new Vector3(3, 0.8f, 1);
-		Sprite2d(go, name + "_up", name + "_down", name + "_hover");
-		go.AddComponent<BoxCollider>();
+		Vector3 size = new Vector3(3, 0.8f, 1);
+		Sprite2d(go, name + "_up", name + "_down", name + "_hover").renderer.size = size;
+		go.AddComponent<BoxCollider>().size = size;
 		tk2dButton button = go.AddComponent<tk2dButton>();
 		button.targetObject = target;
 		button.messageName = message;
@@ -93,8 +93,9 @@ public static partial class Scenes {
 	/// <summary>A full-screen wall that PhaseFade raises from transparent.</summary>
 	public static PhaseFade FadeWall() {
 		GameObject wall = Obj("FadeWall", 0, 0, null, -5);
-		wall.transform.localScale = new Vector3(20, 12, 1);
-		wall.AddComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
+		SpriteRenderer renderer = wall.AddComponent<SpriteRenderer>();
+		renderer.size = new Vector3(20, 12, 0);
+		renderer.color = new Color(0, 0, 0, 0);
 		return wall.AddComponent<PhaseFade>();
 	}
 
