@@ -274,7 +274,7 @@ namespace UnityEngine {
 				if (parts.Length == 0) continue;
 				string scale = g.transform.localScale.ToString();
 				string angle = (((Math.Round(g.transform.rotation.eulerAngles.z, 2) % 360) + 360) % 360).ToString("0.##");
-				Print("show: " + g.name + " " + g.transform.position + " " + parts + (scale == "(1, 1, 1)" ? "" : " scale=" + scale) + (angle == "0" ? "" : " angle=" + angle));
+				Print("show: " + g.name + " " + g.transform.position + " " + parts + (scale == Vector3.one.ToString() ? "" : " scale=" + scale) + (angle == "0" ? "" : " angle=" + angle));
 			}
 			foreach (string line in GUI.drawn) Print("show: gui " + line);
 		}
