@@ -35,6 +35,7 @@ public static partial class Scenes {
 		popup.transform.position = new Vector3(0, 0, -2);
 		DamageHud hud = popup.AddComponent<DamageHud>();
 		hud.up = 60;
+		hud.zoom = 1.5f;
 		hud.time = 1;
 		GameObject effectObject = Obj("DamageEffect", 30, 0, popup.transform, -2);
 		DamageEffect effect = effectObject.AddComponent<DamageEffect>();

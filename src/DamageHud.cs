@@ -36,7 +36,7 @@ public class DamageHud : MonoBehaviour {
 		}
 		
 		if(zoom != 0){
-			iTween.ScaleTo(gameObject,iTween.Hash("amount",new Vector3 (zoom, zoom, zoom), "time", time));
+			iTween.ScaleTo(gameObject,iTween.Hash("scale",new Vector3 (zoom, zoom, zoom), "time", time));
 		}
 
 		// The fade ends at half of time, so the label stays invisible until destroyed. With time

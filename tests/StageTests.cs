@@ -123,6 +123,8 @@ public class StageTests {
 		// One at redDegen, one at the meteor, each risen a little.
 		Assert.Matches("show: DamageHud\\(Clone\\) \\(-300, 26\\d.* text=\"-20\"", output);
 		Assert.Matches("show: DamageHud\\(Clone\\) \\(-3\\d\\d[.\\d]*, [1-9][.\\d]*, 0\\) text=\"-20\"", output);
+		// Growing from 1 towards the layout's zoom, 1.5.
+		Assert.InRange(GameObject.Find("DamageHud(Clone)").transform.localScale.x, 1.01f, 1.49f);
 		Assert.Equal(0.2f, GameObject.Find("LifeBar").transform.localScale.x, 3);
 		Assert.InRange(GameObject.Find("redDegen").transform.localScale.x, 0.1f, 0.2f);
 		Game.Run("wait 0.5");
