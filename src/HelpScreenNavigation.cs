@@ -51,6 +51,7 @@ public class HelpScreenNavigation : MonoBehaviour
             currentScreen = 0;
             gameObject.SetActive(false);
             playButton.SetActive(true);
+            return;
 
         }
         else

@@ -32,9 +32,11 @@ public class MenuTests {
 	public void ClosedHelpOpensAgainOnItsFirstScreen(int steps, string closer) {
 		Game.Start();
 		Game.Run("wait 2", "click HelpButton", "wait 0.1");
+		HelpScreenNavigation closed = Game.Find<HelpScreenNavigation>("HelpPanel(Clone)");
 		for (int i = 0; i < steps; i++) Game.Run("click HelpNextButton");
 		Game.Run("click " + closer, "wait 0.1");
 		Assert.Null(GameObject.Find("HelpScreen"));
+		Assert.True(closed.playButton.activeSelf);
 
 		Game.Run("click HelpButton", "wait 0.1");
 		Assert.Equal("help_1", Shown("HelpScreen"));
