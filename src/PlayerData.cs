@@ -96,7 +96,7 @@ public class PlayerData
 
                 fieldValue = entry.GetField("score").ToString().Replace("\"", string.Empty);
                 // Parsed as float and truncated, so "1234.0" or "1234.9" both give 1234.
-                data.score = (int)float.Parse(fieldValue);
+                data.score = (int)float.Parse(fieldValue, System.Globalization.CultureInfo.InvariantCulture);
                 DebugConsole.Append("score: " + fieldValue);
 
                 // A missing date gives an empty string, replacing the default "0/0/0".

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -24,6 +25,13 @@ public static class Game {
 
 	public static void Run(params string[] commands) {
 		foreach (string command in commands) Commands.Execute(command);
+	}
+
+	/// <summary>Runs body with a player's machine set to the named culture, then sets it back.</summary>
+	public static void InCulture(string name, System.Action body) {
+		CultureInfo before = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo(name);
+		try { body(); } finally { CultureInfo.CurrentCulture = before; }
 	}
 
 	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }

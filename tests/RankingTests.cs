@@ -93,7 +93,10 @@ public class RankingTests {
 	[InlineData("{'ranking':[{'player':'p','score':1,'date':'2020-01-02 03:04:05.123'},{'player':'q','score':2,'date':'bad.date'},{'player':'r','score':3}]}", "p|1|02-01-2020 03:04:05")]
 	public void DeserializeRankingReadsTheEntriesItCan(string reply, string rows) {
 		Game.Start();
-		List<PlayerData> ranking = PlayerData.DeserializeRanking(reply.Replace('\'', '"'));
-		Assert.Equal(rows, string.Join(";", ranking.Select(d => d.player + "|" + d.score + "|" + d.date)));
+		// A comma-decimal culture with dot grouping reads "1234.9" as 12349 unless told otherwise.
+		Game.InCulture("de-DE", () => {
+			List<PlayerData> ranking = PlayerData.DeserializeRanking(reply.Replace('\'', '"'));
+			Assert.Equal(rows, string.Join(";", ranking.Select(d => d.player + "|" + d.score + "|" + d.date)));
+		});
 	}
 }
