@@ -17,16 +17,13 @@ public abstract class AbstractPlayerDataReceiver {
 	}
 
 	/// <summary>
-	/// Builds a JSON array by hand. Strings are wrapped in quotes with their contents inserted as
-	/// they are, and null becomes empty text. callMethod("f", "a", 2) sends ["a",2].
+	/// Builds a JSON array of the arguments, each written as JSON: callMethod("f", "a", 2) sends
+	/// ["a",2], and null sends null.
 	/// </summary>
 	public static void callMethod(string name, params object[] args) {
 		string json = "[";
 		if (args != null) for (int i = 0; i < args.Length; ++i) {
-			bool isString = (args[i] != null && args[i] is string);
-			if (isString) json += "\"";
-			json += args[i];
-			if (isString) json += "\"";
+			json += System.Text.Json.JsonSerializer.Serialize(args[i]);
 			if (i < args.Length-1) json += ",";
 		}
 		json += "]";

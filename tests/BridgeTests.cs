@@ -45,10 +45,11 @@ public class BridgeTests {
 	[Theory]
 	[InlineData("[\"a\",2]", "a", 2)]
 	[InlineData("[-7,40]", -7, 40)]
-	[InlineData("[\"a\",]", "a", null)]
+	[InlineData("[\"a\",null]", "a", null)]
+	[InlineData("[\"\\u0022a\\u0022 \\\\ b\",true,1.5]", "\"a\" \\ b", true, 1.5f)]
 	public void CallMethodHandsItsArgumentsToThePortalAsJson(string json, params object[] args) {
 		Game.Start();
-		AbstractPlayerDataReceiver.callMethod("f", args);
+		Game.InCulture("de-DE", () => AbstractPlayerDataReceiver.callMethod("f", args));
 		Assert.Contains("log: portal callMethod: f " + json + "\n", Game.Output.ToString().Replace("\r", ""));
 	}
 
