@@ -22,11 +22,14 @@ public class InterludeScene : MonoBehaviour {
 	private tk2dTextMesh stage;
 	private string levelToLoad;
 	private int currentScore;
+	private bool gameOver;
 	
 	void Awake(){
 		instance = this;
-		// Copied before WebMediator's Awake saves it and Start's Reset zeroes it: this run's score.
+		// Copied before Start's Reset clears them, for callUpdate whenever the base URL arrives:
+		// this run's score and whether it ended in game over.
 		currentScore = PassOnParamerters.score;
+		gameOver = PassOnParamerters.gameOver;
 	}
 		
 	/// <summary>
@@ -82,7 +85,7 @@ public class InterludeScene : MonoBehaviour {
 	}
 
 	public void callUpdate(){
-		if(PassOnParamerters.gameOver){
+		if(gameOver){
 			// Only game over saves the score.
 			PlayerDataManager.Instance.SavePlayerData(currentScore, PlayerDataControl.data.firstName, 0);
 		}

@@ -59,6 +59,9 @@ public class InterludeTests {
 		Assert.Equal(417, PlayerDataManager.Instance.PlayerData.score);
 		Assert.Contains("{\"player\":\"[TEST] Nick Name\",\"score\":417,", Scores.Server.Answer("/generic/get_ranking/star_triad"));
 		Assert.Matches("log: portal updateData: score=417 timeSpent=[0-9.]+ stage=0", output);
+		// The portal may hand on the base URL only after Start's Reset: game over still saves.
+		Game.Run("send WebMediator baseURLReceived " + WebMediator.Instance.url);
+		Assert.Equal(PlayerDataManager.State.SAVING, PlayerDataManager.Instance.state);
 
 		Game.Run("press Space", "wait 1");
 		Assert.Equal(0, Application.loadedLevel);
