@@ -50,6 +50,11 @@ public class PlayerBehaviour : MonoBehaviour {
 	internal bool malfunctionPlaying;
 	internal float lifePercentToMalfunction = 0.5f; 
 
+	// A key press lasts one frame, which may run no physics step or several: Update keeps it for
+	// the next FixedUpdate.
+	private bool dashPressed;
+	private bool clearingPressed;
+
 	void OnCollisionStay(Collision collision){
 	}
 	
@@ -122,6 +127,8 @@ public class PlayerBehaviour : MonoBehaviour {
 	void Update () 
 	{
 		InterfaceController.instance.score.text = ""+this.score;
+		dashPressed |= Input.GetKeyDown(KeyCode.RightShift) || Input.GetKeyDown(KeyCode.LeftShift);
+		clearingPressed |= Input.GetKeyDown(KeyCode.Space);
 		if(this.boost < this.maxBoost && !this.inBoost){
 			// Refills at 5 per second, so 0 to 100 takes 20 s. It snaps to exactly max so the
 			// equality check at 711 can pass.
@@ -175,7 +182,7 @@ public class PlayerBehaviour : MonoBehaviour {
 					this.tk2dAnim.Play(this.type+"Idle");
 				}
 				
-				if((Input.GetKeyDown(KeyCode.RightShift) || Input.GetKeyDown(KeyCode.LeftShift))){
+				if(dashPressed){
 					// Dashing needs a completely full boost.
 					if(this.boost == this.maxBoost){
 						this.inBoost = true;
@@ -188,7 +195,7 @@ public class PlayerBehaviour : MonoBehaviour {
 				}
 				
 				// Space starts clearing. From the next step the ship leaves the control branch.
-				if(Input.GetKeyDown(KeyCode.Space) ){
+				if(clearingPressed){
 					this.inClearingStage = true;
 					
 					if(SoundManager.instance.isMuted){
@@ -313,6 +320,7 @@ public class PlayerBehaviour : MonoBehaviour {
 				this.stoneTrail.Stop();
 			}
 		}
+		dashPressed = clearingPressed = false;
 	}
 
 	private void  ProcessEnterSceneAnim(){

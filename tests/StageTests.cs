@@ -167,7 +167,8 @@ public class StageTests {
 	public void DashPushesTheShipEmptiesTheBarAndShieldsItFromMeteors() {
 		Fly();
 		float x = Ship.transform.position.x;
-		Game.Run("press LeftShift");
+		// The press frame's Update keeps the key for the next physics step.
+		Game.Run("press LeftShift", "wait 0.02");
 		Assert.True(Ship.inBoost && Ship.burstStone.isPlaying);
 		Assert.Equal(0, Ship.boost);
 		Assert.Equal(2, Count("plays sfx_starship_dash"));
@@ -189,7 +190,7 @@ public class StageTests {
 	public void ClearingStretchesTheShipFadesInTheWallAndLoadsTheInterludeWithTheRun() {
 		Fly();
 		Ship.type = "Fire";
-		Game.Run("wait 2", "press Space");
+		Game.Run("wait 2", "press Space", "wait 0.02");
 		Assert.True(Ship.inClearingStage);
 		Game.Run("wait 1");
 		Assert.True(Ship.transform.localScale.x > 10 && Ship.transform.localScale.y < 1);
