@@ -97,16 +97,19 @@ public class ObstacleBehaviour : MonoBehaviour
 
     /// <summary>
     /// Shows the missing life, so it must run before life is refilled. With maxLife 100 and life 40
-    /// it shows "+60". energyHud must exist here.
+    /// it shows "+60". Without energyHud, only the popup at this object shows.
     /// </summary>
     public void SummonHealingHud(float currentLife, float maxLife)
     {
         EffectType hudType = EffectType.ENERGY;
         float hudDamage = maxLife - currentLife;
  
-        damageHud = (GameObject)Instantiate(damagePrefab, energyHud.transform.position, Quaternion.identity);
-        damageHud.GetComponent<TextMesh>().color = healingColor;
-        damageHud.GetComponent<DamageHud>().Up("+" + hudDamage, hudType);
+        if (energyHud != null)
+        {
+            damageHud = (GameObject)Instantiate(damagePrefab, energyHud.transform.position, Quaternion.identity);
+            damageHud.GetComponent<TextMesh>().color = healingColor;
+            damageHud.GetComponent<DamageHud>().Up("+" + hudDamage, hudType);
+        }
         damageHudMeteor = (GameObject)Instantiate(damagePrefab, transform.position, Quaternion.identity);
         damageHudMeteor.GetComponent<TextMesh>().color = healingColor;
         damageHudMeteor.GetComponent<DamageHud>().Up("+" + hudDamage, hudType);

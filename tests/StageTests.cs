@@ -161,6 +161,16 @@ public class StageTests {
 		Assert.Equal("Transform", Ship.tk2dAnim.CurrentClip.name);
 		Assert.True(Ship.iceTrail.isPlaying && !Ship.stoneTrail.isPlaying);
 		Assert.Equal(2, Count("sound: SfxPlayer plays sfx_starship_change"));
+
+		// Without the life bar's redDegen, energy still heals, with its popup at the orb only.
+		Meteor("Fire", 2);
+		Game.Run("wait 1.2");
+		GameObject.Find("redDegen").SetActive(false);
+		Meteor("IceEnergy", -1);
+		Game.Run("wait 0.2");
+		Assert.Equal(100, Ship.life);
+		Assert.Equal("+20", Game.Find<TextMesh>("DamageHud(Clone)").text);
+		Assert.Equal(3, Count("sound: SfxPlayer plays sfx_starship_change"));
 	}
 
 	[Fact]
