@@ -93,7 +93,7 @@ public class SoundManager : MonoBehaviour {
 		source.audio.Play();
 		yield return new WaitForSeconds(fadeTime);
 		// Fades the temporary source to 0 over 1 s, then destroys it after that second.
-		iTween.AudioTo(source, 1f, 0f, 1f);
+		iTween.AudioTo(source, 0f, 1f, 1f);
 		yield return new WaitForSeconds(1f);
 		Destroy(source);
 	}
