@@ -101,8 +101,7 @@ public class StageController : MonoBehaviour {
 			if(PlayerBehaviour.instance.inClearingStage && stageTimeElapsed > 5f){
 				if(GameManager.instance.currentGameSpeed > 40f){
 					maxTimeBetweenSpawn = 0.05f;
-				}
-				if(GameManager.instance.currentGameSpeed > 30f){
+				}else if(GameManager.instance.currentGameSpeed > 30f){
 					maxTimeBetweenSpawn = 0.2f;
 				}else if(GameManager.instance.currentGameSpeed > 10f){
 					maxTimeBetweenSpawn = 0.8f;
