@@ -98,6 +98,7 @@ public class PlayerBehaviour : MonoBehaviour {
 			this.fireTrail.Stop();
 			this.iceTrail.Stop();
 			this.stoneTrail.Stop();
+			return;
 		}
 
 		if(this.type == "Fire"){
