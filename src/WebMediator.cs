@@ -96,7 +96,7 @@ public class WebMediator : MonoBehaviour{
             if (err == null || err == string.Empty)
             {
                 DebugConsole.Append("Before Trim ServerResponse: " + response);
-                serverResponse = response.Trim();
+                response = response.Trim();
                 serverResponse = response;
                
 
@@ -132,7 +132,7 @@ public class WebMediator : MonoBehaviour{
             DebugConsole.Append("Got Result " + response);
 
             DebugConsole.Append("Before Trim ServerResponse: " + response);
-            serverResponse = response.Trim();
+            response = response.Trim();
             serverResponse = response;
 
             DebugConsole.Append("After Trim ServerResponse: " + serverResponse);
