@@ -5,7 +5,7 @@ public abstract class AbstractPlayerDataReceiver {
 	public abstract void onPlayerDataReceived(BrivalixInputData data);
 
 	/// <summary>
-	/// Building any receiver asks for the initial data. With the communicator shown,
+	/// Building any receiver asks for the initial data. With the placeholder communicator,
 	/// onPlayerDataReceived runs inside this base constructor, before the derived constructor body.
 	/// </summary>
 	public AbstractPlayerDataReceiver() {

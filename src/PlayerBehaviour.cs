@@ -76,7 +76,7 @@ public class PlayerBehaviour : MonoBehaviour {
 			StageController.instance.currentStage = PassOnParamerters.currentStage;
 			this.type = PassOnParamerters.aircraft;
 		}
-		// Boost always starts full; the value set at 612 is overwritten.
+		// Boost always starts full; the carried value set above is overwritten.
 		this.boost = this.maxBoost;
 		
 		if(playEnterAnimation){
@@ -132,7 +132,7 @@ public class PlayerBehaviour : MonoBehaviour {
 		clearingPressed |= Input.GetKeyDown(KeyCode.Space);
 		if(this.boost < this.maxBoost && !this.inBoost){
 			// Refills at 5 per second, so 0 to 100 takes 20 s. It snaps to exactly max so the
-			// equality check at 711 can pass.
+			// dash's equality check in FixedUpdate can pass.
 			this.boost += Time.deltaTime*5;
 		} else if (!this.inBoost){
 			this.boost = this.maxBoost;

@@ -40,8 +40,8 @@ public class ScrollBarController : MonoBehaviour {
 					stickCam.y, 
 					this.transform.position.z);
 				
-				// The knob is clamped to the slide range. Line 490 still sets draging in the same
-				// frame.
+				// The knob is clamped to the slide range. The end of this block still sets draging in
+				// the same frame.
 				if (stickCam.y < this.minSlide ) {
 					this.transform.position = new Vector3(
 						this.transform.position.x, 
