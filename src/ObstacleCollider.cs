@@ -31,7 +31,7 @@ public class ObstacleCollider : MonoBehaviour
                 PlayerBehaviour playerStats = other.gameObject.GetComponent<PlayerBehaviour>();
 
                 //player is not in clearingStage, boosting and is alive 
-                if (!playerStats.GetComponent<PlayerBehaviour>().inBoost && !PlayerBehaviour.instance.inClearingStage && playerStats.life > 0)
+                if (!playerStats.inBoost && !PlayerBehaviour.instance.inClearingStage && playerStats.life > 0)
                 {
                     // The element test uses Contains, so the matching element refills life. The
                     // popup is summoned before the refill so it reads the old life.
