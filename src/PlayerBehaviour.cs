@@ -274,7 +274,7 @@ public class PlayerBehaviour : MonoBehaviour {
 				// Speed rises 20 per second. Over 0.1 s of clearing that adds 2.
 				GameManager.instance.currentGameSpeed+= Time.deltaTime*20;
 			}else if(this.inClearingStage && this.currentClearingTime>=this.clearingTime){
-				(this.GetComponent<BoxCollider>()).enabled = false;
+				this.GetComponent<BoxCollider>().enabled = false;
 				// The ship stretches 15/s in x and squashes 5/s in y, each floored at 0.
 				float newScaleX = this.transform.localScale.x+Time.deltaTime*15;
 				float newScaleY = this.transform.localScale.y-Time.deltaTime*5;

@@ -33,7 +33,7 @@ public class Ranking : MonoBehaviour {
                 rankText.pos.text = "" + (i + 1) + ".";
                 rankText.pos.Commit();
 
-                MonoBehaviour.print(PlayerDataManager.Instance.ranking[i].player);
+                print(PlayerDataManager.Instance.ranking[i].player);
                 rankText.name.text = " "+PlayerDataManager.Instance.ranking[i].player;
                 rankText.name.Commit();
 
