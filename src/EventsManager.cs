@@ -47,11 +47,11 @@ public class EventsManager : MonoBehaviour{
 		GameObject antiMatter = (GameObject)Instantiate(pickUps[0]);
 		// Antimatter can land on any rail.
 		int iter = Random.Range(0,rails.Count);
-		Transform targetSkin = rails[iter];
-		antiMatter.transform.position = targetSkin.position;
-		antiMatter.GetComponent<ObstacleBehaviour>().direction = targetSkin.gameObject.GetComponent<TrailDirection>().forceDirection;
+		Transform targetRail = rails[iter];
+		antiMatter.transform.position = targetRail.position;
+		antiMatter.GetComponent<ObstacleBehaviour>().direction = targetRail.gameObject.GetComponent<TrailDirection>().forceDirection;
 		if(Random.Range(0,2) == 0){
-			antiMatter.transform.Rotate(0,0,Random.Range(targetSkin.gameObject.GetComponent<TrailDirection>().minAngle,targetSkin.gameObject.GetComponent<TrailDirection>().maxAngle));
+			antiMatter.transform.Rotate(0,0,Random.Range(targetRail.gameObject.GetComponent<TrailDirection>().minAngle,targetRail.gameObject.GetComponent<TrailDirection>().maxAngle));
 		}
 	}
 
@@ -67,12 +67,12 @@ public class EventsManager : MonoBehaviour{
 		} else{
 			iter = Random.Range(9,rails.Count);
 		}
-		Transform targetSkin = rails[iter];
-		meteorite.transform.position = targetSkin.position;
-		meteorite.GetComponent<ObstacleBehaviour>().direction = targetSkin.gameObject.GetComponent<TrailDirection>().forceDirection;
+		Transform targetRail = rails[iter];
+		meteorite.transform.position = targetRail.position;
+		meteorite.GetComponent<ObstacleBehaviour>().direction = targetRail.gameObject.GetComponent<TrailDirection>().forceDirection;
 		// A coin flip: half of spawns get a random tilt within the lane's angle range.
 		if(Random.Range(0,2) == 0){
-			meteorite.transform.Rotate(0,0,Random.Range(targetSkin.gameObject.GetComponent<TrailDirection>().minAngle,targetSkin.gameObject.GetComponent<TrailDirection>().maxAngle));
+			meteorite.transform.Rotate(0,0,Random.Range(targetRail.gameObject.GetComponent<TrailDirection>().minAngle,targetRail.gameObject.GetComponent<TrailDirection>().maxAngle));
 		}
 
 		float total = msProb;
@@ -97,11 +97,11 @@ public class EventsManager : MonoBehaviour{
 		GameObject meteorite = (GameObject)Instantiate(pickUps[1]);
 		meteorite.name = "Energy";
 		int iter = Random.Range(0,rails.Count);
-		Transform targetSkin = rails[iter];
-		meteorite.transform.position = targetSkin.position;
-		meteorite.GetComponent<ObstacleBehaviour>().direction = targetSkin.gameObject.GetComponent<TrailDirection>().forceDirection;
+		Transform targetRail = rails[iter];
+		meteorite.transform.position = targetRail.position;
+		meteorite.GetComponent<ObstacleBehaviour>().direction = targetRail.gameObject.GetComponent<TrailDirection>().forceDirection;
 		if(Random.Range(0,2) == 0){
-			meteorite.transform.Rotate(0,0,Random.Range(targetSkin.gameObject.GetComponent<TrailDirection>().minAngle,targetSkin.gameObject.GetComponent<TrailDirection>().maxAngle));
+			meteorite.transform.Rotate(0,0,Random.Range(targetRail.gameObject.GetComponent<TrailDirection>().minAngle,targetRail.gameObject.GetComponent<TrailDirection>().maxAngle));
 		}
 
 		float total = msProb;
