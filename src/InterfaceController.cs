@@ -30,8 +30,8 @@ public class InterfaceController : MonoBehaviour {
 		actualLife = PlayerBehaviour.instance.life;
 
 		// The bar's rendered width. The degen bar sits that far left and 0.1 nearer on z.
-		float lifeBarRealPos = life.renderer.bounds.max.x - life.renderer.bounds.min.x;
-		lifeDegen.transform.position = new Vector3(life.transform.position.x - lifeBarRealPos, life.transform.position.y, life.transform.position.z - 0.1f); 
+		float lifeBarWidth = life.renderer.bounds.max.x - life.renderer.bounds.min.x;
+		lifeDegen.transform.position = new Vector3(life.transform.position.x - lifeBarWidth, life.transform.position.y, life.transform.position.z - 0.1f); 
 		
 		// currentLife trails real life at 15 points per second, so the degen bar shrinks away
 		// after damage. Healing snaps it shut.
