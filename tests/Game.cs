@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +34,9 @@ public static class Game {
 		CultureInfo.CurrentCulture = new CultureInfo(name);
 		try { body(); } finally { CultureInfo.CurrentCulture = before; }
 	}
+
+	/// <summary>How many times the text stands in the output so far.</summary>
+	public static int Count(string text) { return Regex.Matches(Output.ToString(), Regex.Escape(text)).Count; }
 
 	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 }

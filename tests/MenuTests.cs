@@ -4,8 +4,6 @@ using UnityEngine;
 using Xunit;
 
 public class MenuTests {
-	static int Count(string line) { return Regex.Matches(Game.Output.ToString(), Regex.Escape(line)).Count; }
-
 	static string Shown(string name) { return Game.Find<tk2dSprite>(name).CurrentSpriteName; }
 
 	[Fact]
@@ -19,11 +17,11 @@ public class MenuTests {
 		Assert.Equal("help_3", Shown("HelpScreen"));
 		Assert.Null(GameObject.Find("HelpNextButton"));
 		Assert.NotNull(GameObject.Find("HelpPlayButton"));
-		Assert.Equal(2, Count("sound: SfxPlayer plays sfx_button at volume 1"));
+		Assert.Equal(2, Game.Count("sound: SfxPlayer plays sfx_button at volume 1"));
 
 		Game.Run("click HelpCloseButton", "wait 0.1");
 		Assert.Null(GameObject.Find("HelpScreen"));
-		Assert.Equal(3, Count("sound: SfxPlayer plays sfx_button at volume 1"));
+		Assert.Equal(3, Game.Count("sound: SfxPlayer plays sfx_button at volume 1"));
 	}
 
 	[Theory]
@@ -49,12 +47,12 @@ public class MenuTests {
 		Game.Start();
 		Game.Run("wait 2", "click SoundButton", "click HelpButton", "click HelpNextButton");
 		tk2dButton button = Game.Find<tk2dButton>("SoundButton");
-		Assert.Equal(1, Count("sound: SfxPlayer plays sfx_button at volume 0"));
+		Assert.Equal(1, Game.Count("sound: SfxPlayer plays sfx_button at volume 0"));
 		Assert.Equal(("soundOff", "soundOffClicked"), (button.buttonUpSprite, button.buttonDownSprite));
 		Assert.Equal("soundOff", Shown("SoundButton"));
 
 		Game.Run("click SoundButton", "click HelpNextButton");
-		Assert.Equal(1, Count("sound: SfxPlayer plays sfx_button at volume 1"));
+		Assert.Equal(1, Game.Count("sound: SfxPlayer plays sfx_button at volume 1"));
 		Assert.Equal(1, Game.Find<AudioSource>("SoundManager").volume * AudioListener.volume);
 		Assert.Equal(("soundOn", "soundOnClicked"), (button.buttonUpSprite, button.buttonDownSprite));
 	}

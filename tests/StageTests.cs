@@ -32,13 +32,11 @@ public class StageTests {
 		return Time.time - start;
 	}
 
-	static int Count(string text) { return Regex.Matches(Game.Output.ToString(), Regex.Escape(text)).Count; }
-
 	[Fact]
 	public void PlayFromTheMenuFadesItOutAndLoadsTheStageWithAMainTheme() {
 		Game.Start();
 		Game.Run("wait 2", "click PlayButton", "wait 0.5");
-		Assert.Equal(1, Count("page: _gaq.push([\"_trackPageview\", \"startriad/jogar.html\"])"));
+		Assert.Equal(1, Game.Count("page: _gaq.push([\"_trackPageview\", \"startriad/jogar.html\"])"));
 		Assert.InRange(Game.Find<AudioSource>("SoundManager").volume, 0.4f, 0.6f);
 		Assert.InRange(Game.Find<SpriteRenderer>("FadeWall").color.a, 0.4f, 0.6f);
 		Game.Run("wait 0.5");
@@ -119,7 +117,7 @@ public class StageTests {
 		string output = Game.Output.ToString();
 		Assert.Equal(80, Ship.life);
 		Assert.Equal("Explode", meteor.meteorSprite.CurrentClip.name);
-		Assert.Equal(1, Count("sound: SfxPlayer plays sfx_starship_collision"));
+		Assert.Equal(1, Game.Count("sound: SfxPlayer plays sfx_starship_collision"));
 		// One at redDegen, one at the meteor, each risen a little.
 		Assert.Matches("show: DamageHud\\(Clone\\) \\(-300, 26\\d.* text=\"-20\"", output);
 		Assert.Matches("show: DamageHud\\(Clone\\) \\(-3\\d\\d[.\\d]*, [1-9][.\\d]*, 0\\) text=\"-20\"", output);
@@ -132,14 +130,14 @@ public class StageTests {
 		Assert.Equal(0, Game.Find<TextMesh>("DamageHud(Clone)").color.a);
 		Game.Run("wait 1");
 		Assert.Equal(0, GameObject.Find("redDegen").transform.localScale.x);
-		Assert.Equal(0, Count("sfx_starship_malfunction"));
+		Assert.Equal(0, Game.Count("sfx_starship_malfunction"));
 
 		Meteor("Ice", 3);
 		Game.Run("wait 0.2");
 		Assert.Equal(50, Ship.life);
 		Assert.True(Ship.renderer.color.g < 1);
 		Game.Run("wait 3");
-		Assert.Equal(2, Count("sound: SfxPlayer plays sfx_starship_malfunction"));
+		Assert.Equal(2, Game.Count("sound: SfxPlayer plays sfx_starship_malfunction"));
 	}
 
 	[Fact]
@@ -160,7 +158,7 @@ public class StageTests {
 		Assert.Equal("Ice", Ship.type);
 		Assert.Equal("Transform", Ship.tk2dAnim.CurrentClip.name);
 		Assert.True(Ship.iceTrail.isPlaying && !Ship.stoneTrail.isPlaying);
-		Assert.Equal(2, Count("sound: SfxPlayer plays sfx_starship_change"));
+		Assert.Equal(2, Game.Count("sound: SfxPlayer plays sfx_starship_change"));
 
 		// Without the life bar's redDegen, energy still heals, with its popup at the orb only.
 		Meteor("Fire", 2);
@@ -170,7 +168,7 @@ public class StageTests {
 		Game.Run("wait 0.2");
 		Assert.Equal(100, Ship.life);
 		Assert.Equal("+20", Game.Find<TextMesh>("DamageHud(Clone)").text);
-		Assert.Equal(3, Count("sound: SfxPlayer plays sfx_starship_change"));
+		Assert.Equal(3, Game.Count("sound: SfxPlayer plays sfx_starship_change"));
 	}
 
 	[Fact]
@@ -181,8 +179,8 @@ public class StageTests {
 		Game.Run("press LeftShift", "wait 0.02");
 		Assert.True(Ship.inBoost && Ship.burstStone.isPlaying);
 		Assert.Equal(0, Ship.boost);
-		Assert.Equal(2, Count("plays sfx_starship_dash"));
-		Assert.Equal(1, Count("sound: Player plays starship_burst"));
+		Assert.Equal(2, Game.Count("plays sfx_starship_dash"));
+		Assert.Equal(1, Game.Count("sound: Player plays starship_burst"));
 		ObstacleBehaviour meteor = Meteor("Fire", 3, 150);
 		Game.Run("wait 0.2");
 		Assert.Equal("Explode", meteor.meteorSprite.CurrentClip.name);
